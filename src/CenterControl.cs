@@ -37,7 +37,7 @@ namespace Syvetix.SyvetixCenter
 				try
 				{
 					// bail when this has been setup to be a multi-server environment
-					RegistryKey rk=Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SYVETIX");
+					using(RegistryKey rk=Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SYVETIX"))
 					if(rk!=null)
 					{
 						// Only the exact string "True" counts; a missing value, other casing, or a
@@ -80,24 +80,31 @@ namespace Syvetix.SyvetixCenter
 
 				foreach(Process syvetixCenter in greeshadesCenters)
 				{
-					// Matching is case-sensitive; an unknown argument does nothing to each
-					// process.
-					switch(args[0])
+					try
 					{
-						case "CLOSE":
-							// Kill ends the process without letting it save or prompt.
-							syvetixCenter.Kill();
-							break;
-						case "SHOW":
-							// A process with no main window gives a zero handle here.
-							VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_shownormal);
-							break;
-						case "MINIMIZE":
-							VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_showminimized);
-							break;
-						case "RESTORE":
-							VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_restore);
-							break;
+						// Matching is case-sensitive; an unknown argument does nothing to each
+						// process.
+						switch(args[0])
+						{
+							case "CLOSE":
+								// Kill ends the process without letting it save or prompt.
+								syvetixCenter.Kill();
+								break;
+							case "SHOW":
+								// A process with no main window gives a zero handle here.
+								VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_shownormal);
+								break;
+							case "MINIMIZE":
+								VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_showminimized);
+								break;
+							case "RESTORE":
+								VisualUtils.ManipulateWindow(syvetixCenter.MainWindowHandle,VisualUtils.WindowStates.sw_restore);
+								break;
+						}
+					}
+					catch(Exception e)
+					{
+						Logger.WriteToLog("Error while doing "+args[0]+" on a center.", e);
 					}
 				}
 			}
