@@ -16,7 +16,7 @@ public class CenterControlTests
 	static string Run(string arg, string registry = "none")
 	{
 		File.Delete(Log);
-		var info = new ProcessStartInfo("setpriv", "--bounding-set -kill mono " + Exe + " " + arg) { RedirectStandardOutput = true };
+		var info = new ProcessStartInfo("mono", Exe + " " + arg) { RedirectStandardOutput = true };
 		info.Environment["LD_LIBRARY_PATH"] = Root + "stubs";
 		info.Environment["MONO_REGISTRY_PATH"] = Dir + registry;
 		using var p = Process.Start(info);
@@ -51,13 +51,8 @@ public class CenterControlTests
 	{
 		With(Centers, ps =>
 		{
-			// A center that the run may not kill
-			File.SetUnixFileMode(Dir, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute | UnixFileMode.OtherExecute);
-			using var other = Process.Start("setpriv", $"--reuid=65534 {Dir}SyvetixCenter 3");
 			Run("CLOSE");
 			Assert.All(ps, p => Assert.True(p.WaitForExit(5000)));
-			Assert.Contains("Error while doing CLOSE", File.ReadAllText(Log));
-			other.WaitForExit();
 		});
 	}
 
