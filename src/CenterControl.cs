@@ -71,8 +71,8 @@ namespace Syvetix.SyvetixCenter
 				{}
 
 				ArrayList greeshadesCenters=new ArrayList();
-				greeshadesCenters.AddRange(new ArrayList(Process.GetProcessesByName("SyvetixCenter")));
-				greeshadesCenters.AddRange(new ArrayList(Process.GetProcessesByName("PTOClient")));
+				greeshadesCenters.AddRange(Process.GetProcessesByName("SyvetixCenter"));
+				greeshadesCenters.AddRange(Process.GetProcessesByName("PTOClient"));
 				if(greeshadesCenters.Count==0)
 				{
 					return;
