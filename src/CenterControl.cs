@@ -37,13 +37,12 @@ namespace Syvetix.SyvetixCenter
 				try
 				{
 					// bail when this has been setup to be a multi-server environment
-					using(RegistryKey rk=Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SYVETIX"))
+					using(RegistryKey rk=Registry.LocalMachine.OpenSubKey(@"SOFTWARE\SYVETIX"))
 					if(rk!=null)
 					{
 						// Only the exact string "True" counts; a missing value, other casing, or a
 						// non-string value yields false.
-						bool msSetting = ("True" == (string)(rk.GetValue("MultiServer")));
-						if(msSetting)
+						if("True" == (string)rk.GetValue("MultiServer"))
 						{
 							Logger.WriteToLog("They have the multi-server setting turned on.  I'm not going to do my center control logic.");
 							return;
